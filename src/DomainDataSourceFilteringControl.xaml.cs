@@ -47,6 +47,17 @@ namespace PriteRia
         public DomainDataSourceFilteringControl()
         {
             InitializeComponent();
+            filtersGrid.Items.CollectionChanged += OnFilterGridItemsCollectionChanged;
+        }
+
+        /// <summary>The grid calls this when the column's popup opens: the rows are the data source's
+        /// descriptors of this column, so a row added here is a descriptor of the data source.</summary>
+        public void Prepare(GridViewColumn column)
+        {
+            var c = (GridViewBoundColumnBase)column;
+            dataMemberName = c.GetDataMemberName(); dataMemberType = c.DataType;
+            filtersGrid.ItemsSource = FilterDescriptors;
+            filtersGrid.Items.Filter = f => ((FilterDescriptor)f).PropertyPath == dataMemberName;
         }
 
         #region Script methods

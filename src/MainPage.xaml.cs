@@ -2,11 +2,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
-using System.Windows.Media.Animation;
-using Telerik.Windows;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Data;
 using FilterDescriptor = System.Windows.Controls.FilterDescriptor;
 using FilterOperator = System.Windows.Controls.FilterOperator;
 
