@@ -2,7 +2,6 @@
 // Load runs the context's query named by QueryName with all FilterDescriptors applied together.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
