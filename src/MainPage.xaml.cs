@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
+using Telerik.Windows.Data;
 using FilterDescriptor = System.Windows.Controls.FilterDescriptor;
 using FilterOperator = System.Windows.Controls.FilterOperator;
 

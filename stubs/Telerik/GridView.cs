@@ -10,6 +10,7 @@ using System.Windows;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using Telerik.Windows.Controls.GridView;
+using Telerik.Windows.Data;
 
 namespace Telerik.Windows.Controls
 {
@@ -82,36 +83,6 @@ namespace Telerik.Windows.Controls
     public class GridViewAutoGeneratingColumnEventArgs : EventArgs
     {
         public GridViewColumn Column { get; set; }
-    }
-
-    /// <summary>The items of the grid's ItemsSource that pass Filter, refreshed as the source changes.</summary>
-    public class DataItemCollection : ObservableCollection<object>
-    {
-        private Predicate<object> filter;
-
-        internal IEnumerable Source { get; set; }
-
-        public Predicate<object> Filter
-        {
-            get { return this.filter; }
-            set
-            {
-                this.filter = value;
-                this.Refresh();
-            }
-        }
-
-        internal void Refresh()
-        {
-            this.Clear();
-            foreach (object item in this.Source ?? new object[0])
-            {
-                if (this.filter == null || this.filter(item))
-                {
-                    this.Add(item);
-                }
-            }
-        }
     }
 
     public class RadGridView : FrameworkElement
@@ -213,5 +184,38 @@ namespace Telerik.Windows.Controls.GridView
         bool IsActive { get; set; }
 
         void Prepare(GridViewColumn column);
+    }
+}
+
+namespace Telerik.Windows.Data
+{
+    /// <summary>The items of the grid's ItemsSource that pass Filter, refreshed as the source changes.</summary>
+    public class DataItemCollection : ObservableCollection<object>
+    {
+        private Predicate<object> filter;
+
+        internal IEnumerable Source { get; set; }
+
+        public Predicate<object> Filter
+        {
+            get { return this.filter; }
+            set
+            {
+                this.filter = value;
+                this.Refresh();
+            }
+        }
+
+        internal void Refresh()
+        {
+            this.Clear();
+            foreach (object item in this.Source ?? new object[0])
+            {
+                if (this.filter == null || this.filter(item))
+                {
+                    this.Add(item);
+                }
+            }
+        }
     }
 }
