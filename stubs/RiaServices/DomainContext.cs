@@ -73,11 +73,12 @@ namespace System.ServiceModel.DomainServices.Client
         internal Entity Attach(Entity entity)
         {
             Entity existing;
-            if (this.identities.TryGetValue(entity.GetIdentity(), out existing))
+            object identity = entity.GetIdentity();
+            if (this.identities.TryGetValue(identity, out existing))
             {
                 return existing;
             }
-            this.identities.Add(entity.GetIdentity(), entity);
+            this.identities.Add(identity, entity);
             this.Entities.Add(entity);
             entity.EntityContainer = this.container;
             return entity;
@@ -109,7 +110,7 @@ namespace System.ServiceModel.DomainServices.Client
 
         public EntitySet<TEntity> GetEntitySet<TEntity>() where TEntity : Entity
         {
-            return (EntitySet<TEntity>)this.entitySets[typeof(TEntity)];
+            return (EntitySet<TEntity>)this.GetEntitySet(typeof(TEntity));
         }
 
         internal EntitySet GetEntitySet(Type entityType)

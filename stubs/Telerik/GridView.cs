@@ -87,8 +87,6 @@ namespace Telerik.Windows.Controls
 
     public class RadGridView : FrameworkElement
     {
-        private IEnumerable itemsSource;
-
         public RadGridView()
         {
             this.Items.CollectionChanged += (sender, e) => this.GenerateColumns();
@@ -100,14 +98,13 @@ namespace Telerik.Windows.Controls
 
         public IEnumerable ItemsSource
         {
-            get { return this.itemsSource; }
+            get { return this.Items.Source; }
             set
             {
-                if (this.itemsSource is INotifyCollectionChanged)
+                if (this.Items.Source is INotifyCollectionChanged)
                 {
-                    ((INotifyCollectionChanged)this.itemsSource).CollectionChanged -= this.OnItemsSourceCollectionChanged;
+                    ((INotifyCollectionChanged)this.Items.Source).CollectionChanged -= this.OnItemsSourceCollectionChanged;
                 }
-                this.itemsSource = value;
                 if (value is INotifyCollectionChanged)
                 {
                     ((INotifyCollectionChanged)value).CollectionChanged += this.OnItemsSourceCollectionChanged;

@@ -14,7 +14,7 @@ namespace PriteRia.Tests
         [Fact]
         public void J6_EachRecordReachesItsEmployeeAndBackWhateverTheLoadOrder()
         {
-            var context = new AdventureWorksContext(new Uri(Site + "PriteRia-Web-AdventureWorksService.svc"));
+            AdventureWorksContext context = Context();
             context.Load(context.GetEmployeePayHistoriesQuery());
             context.Load(context.GetEmployeeAddressesQuery());
             RunUntilIdle();
@@ -105,9 +105,14 @@ namespace PriteRia.Tests
             Assert.NotEqual(key(1, 2), key(2, 1));
         }
 
+        private static AdventureWorksContext Context()
+        {
+            return new AdventureWorksContext(new Uri(Site + "PriteRia-Web-AdventureWorksService.svc"));
+        }
+
         private static AdventureWorksContext Loaded()
         {
-            var context = new AdventureWorksContext(new Uri(Site + "PriteRia-Web-AdventureWorksService.svc"));
+            AdventureWorksContext context = Context();
             context.Load(context.GetEmployeesQuery());
             context.Load(context.GetEmployeeAddressesQuery());
             RunUntilIdle();
