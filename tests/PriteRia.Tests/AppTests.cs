@@ -13,7 +13,7 @@ namespace PriteRia.Tests
     public class AppTests
     {
         [Fact]
-        public void J1_StartShowsMainPageWithItsXamlAndHandlers()
+        public void StartShowsMainPageWithItsXamlAndHandlers()
         {
             App app = Start();
 
@@ -25,7 +25,7 @@ namespace PriteRia.Tests
         }
 
         [Fact]
-        public void J2_FirstLoadListsTheAssistantsHiredIn1999()
+        public void FirstLoadListsTheAssistantsHiredIn1999()
         {
             MainPage page = Page();
 
@@ -36,7 +36,7 @@ namespace PriteRia.Tests
         }
 
         [Fact]
-        public void J3_ColumnsForEachPropertyWithShortDatesAndFilteringControls()
+        public void ColumnsForEachPropertyWithShortDatesAndFilteringControls()
         {
             var columns = Page().grid.Columns.Cast<GridViewBoundColumnBase>().ToList();
 
@@ -47,7 +47,7 @@ namespace PriteRia.Tests
         }
 
         [Fact]
-        public void J5_UnhandledErrorIsReportedEscapedAndTheAppGoesOn()
+        public void UnhandledErrorIsReportedEscapedAndTheAppGoesOn()
         {
             App app = Start();
 
@@ -64,7 +64,7 @@ namespace PriteRia.Tests
         }
 
         [Fact]
-        public void J5_LoadFromASiteWhereNoServiceAnswersIsReportedWithAnEmptyGrid()
+        public void LoadFromASiteWhereNoServiceAnswersIsReportedWithAnEmptyGrid()
         {
             MainPage page = null;
 
@@ -76,7 +76,7 @@ namespace PriteRia.Tests
         }
 
         [Fact]
-        public void J8_TheAppsWebContextIsCurrent()
+        public void TheAppsWebContextIsCurrent()
         {
             App app = Start();
 

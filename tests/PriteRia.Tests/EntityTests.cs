@@ -12,7 +12,7 @@ namespace PriteRia.Tests
     public class EntityTests
     {
         [Fact]
-        public void J6_EachRecordReachesItsEmployeeAndBackWhateverTheLoadOrder()
+        public void EachRecordReachesItsEmployeeAndBackWhateverTheLoadOrder()
         {
             AdventureWorksContext context = Context();
             context.Load(context.GetEmployeePayHistoriesQuery());
@@ -37,7 +37,7 @@ namespace PriteRia.Tests
         }
 
         [Fact]
-        public void J7_SettersValidateRaiseChangesAndKeepAssociationsAndIdentity()
+        public void SettersValidateRaiseChangesAndKeepAssociationsAndIdentity()
         {
             AdventureWorksContext context = Loaded();
             Employee employee = context.Employees.First();

@@ -11,7 +11,7 @@ namespace PriteRia.Tests
     public class FilteringControlTests
     {
         [Fact]
-        public void J4_ClearAndAddAFilterInTheColumnPopups()
+        public void ClearAndAddAFilterInTheColumnPopups()
         {
             MainPage page = Page();
             Popup hirePopup;
