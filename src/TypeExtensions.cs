@@ -37,7 +37,7 @@ namespace PriteRia
         internal static bool IsNumericType(this Type type)
         {
           // Any nonzero kind counts as numeric, including Char.
-          return !(GetNumericTypeKind(type) == 0);
+          return GetNumericTypeKind(type) != 0;
         }
 
         internal static int GetNumericTypeKind(this Type type)
